@@ -1,0 +1,38 @@
+using AlneNex.GrocerySort.Mobile;
+using AlneNex.Windows.Forms.Mobile;
+
+namespace AlneNex.GrocerySort.Mobile
+{
+   /// <summary>
+   /// An option row that toggles locally and writes to the settings only when Apply is called.
+   /// </summary>
+   class HideCompletedGroceriesOptionView : BooleanOptionView, IOptionView
+   {
+      #region Constructors
+
+      public HideCompletedGroceriesOptionView() : base("Hide completed groceries", Program.Settings.HideCompletedGroceries)
+      {
+      }
+
+      #endregion
+
+      #region Implementations
+
+      public void Apply()
+      {
+         Program.Settings.HideCompletedGroceries = Value;
+      }
+
+      public void Cancel()
+      {
+      }
+
+      public void OnClicked(IScreenHost host, IScreen screen)
+      {
+         // The tap changes only the view's value; Cancel then needs nothing to undo.
+         Value = !Value;
+      }
+
+      #endregion
+   }
+}
