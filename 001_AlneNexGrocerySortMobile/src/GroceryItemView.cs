@@ -9,7 +9,7 @@ namespace AlneNex.GrocerySort.Mobile {
 		private int m_scratchRight;
 
 		public GroceryItemView(GroceryItem item)
-			: base(item.Name, ContentAlignmentEx.LeftCenter, 2f) {
+			: base(item.Name, ContentAlignmentEx.MiddleLeft, 2f) {
 			if (item == null) {
 				throw new ArgumentNullException("item");
 			}

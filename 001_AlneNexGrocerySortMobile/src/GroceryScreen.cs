@@ -6,6 +6,7 @@ using System.Drawing;
 using Microsoft.WindowsMobile.Status;
 using AlneNex.Windows.Forms.Mobile;
 using MenuItem = System.Windows.Forms.MenuItem;
+using AutoCompleteMode = AlneNex.Windows.Forms.Mobile.AutoCompleteMode;
 
 namespace AlneNex.GrocerySort.Mobile
 {
@@ -16,8 +17,8 @@ namespace AlneNex.GrocerySort.Mobile
 			// This call is required by the Windows Form Designer.
 			InitializeComponent();
 			// Icons are 8 px smaller than the button so they fit inside its border.
-			addItemButton.Item.Image = ImageCache.GetAddImage(addItemButton.ClientSize.Height - 8);
-			toggleViewButton.Item.Image = ImageCache.GetUpImage(toggleViewButton.ClientSize.Height - 8);
+			addItemButton.View.Image = ImageCache.GetAddImage(addItemButton.ClientSize.Height - 8);
+			toggleViewButton.View.Image = ImageCache.GetUpImage(toggleViewButton.ClientSize.Height - 8);
 		}
 
 		public GroceryScreen(Grocery grocery, bool isNew): this()
@@ -38,8 +39,8 @@ namespace AlneNex.GrocerySort.Mobile
 		private void UpdateInfo()
 		{
 			if(Grocery != null) {
-				groceryInfo.SetItem(new GroceryView(Grocery));
-				nameTextBox.AutoCompleteMode = AutoCompleteMode.StartsWith;
+				groceryInfo.View = new GroceryView(Grocery);
+				nameTextBox.AutoCompleteMode = AutoCompleteMode.SuggestFirstMatch;
 				if(Grocery.Place == null)
 					nameTextBox.AutoCompleteSuggestions = new StockItemNameEnumerable(Database.ActiveDatabase.StockItems);
 				else
@@ -293,7 +294,7 @@ namespace AlneNex.GrocerySort.Mobile
 				groceryItemList.Top = 3;
 				groceryItemList.Height = ClientSize.Height - groceryItemList.Top - 3;
 				groceryItemList.BringToFront();
-				toggleViewButton.Item.Image = ImageCache.GetDownImage(toggleViewButton.Height - 8);
+				toggleViewButton.View.Image = ImageCache.GetDownImage(toggleViewButton.Height - 8);
 				toggleViewMenuItem.Text = "Edition view";
 				groceryInfo.Enabled = nameTextBox.Enabled = detailsTextBox.Enabled = addItemButton.Enabled = toggleViewButton.Enabled = false;
 			}
@@ -301,7 +302,7 @@ namespace AlneNex.GrocerySort.Mobile
 				m_fullScreenView = false;
 				groceryItemList.Top = addItemButton.Top + addItemButton.Height + 6;
 				groceryItemList.Height = ClientSize.Height - groceryItemList.Top - 3;
-				toggleViewButton.Item.Image = ImageCache.GetUpImage(toggleViewButton.Height - 8);
+				toggleViewButton.View.Image = ImageCache.GetUpImage(toggleViewButton.Height - 8);
 				toggleViewMenuItem.Text = "Shopping view";
 				groceryInfo.Enabled = nameTextBox.Enabled = detailsTextBox.Enabled = addItemButton.Enabled = !Grocery.Completed;
 				toggleViewButton.Enabled = true;
@@ -530,7 +531,7 @@ namespace AlneNex.GrocerySort.Mobile
 			this.detailsTextBox.AcceptsReturn = true;
 			this.detailsTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
-			this.detailsTextBox.AutoCompleteMode = AlneNex.Windows.Forms.Mobile.AutoCompleteMode.None;
+			this.detailsTextBox.AutoCompleteMode = AlneNex.Windows.Forms.Mobile.AutoCompleteMode.Off;
 			this.detailsTextBox.AutoCompleteSuggestions = null;
 			this.detailsTextBox.BackColor = System.Drawing.Color.FromArgb(238, 238, 255);
 			this.detailsTextBox.ForeColor = System.Drawing.Color.FromArgb(0, 17, 34);
@@ -545,7 +546,7 @@ namespace AlneNex.GrocerySort.Mobile
 			this.nameTextBox.AcceptsReturn = true;
 			this.nameTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
-			this.nameTextBox.AutoCompleteMode = AlneNex.Windows.Forms.Mobile.AutoCompleteMode.None;
+			this.nameTextBox.AutoCompleteMode = AlneNex.Windows.Forms.Mobile.AutoCompleteMode.Off;
 			this.nameTextBox.AutoCompleteSuggestions = null;
 			this.nameTextBox.BackColor = System.Drawing.Color.FromArgb(238, 238, 255);
 			this.nameTextBox.ForeColor = System.Drawing.Color.FromArgb(0, 17, 34);

@@ -13,7 +13,7 @@ namespace AlneNex.GrocerySort.Mobile {
 
 		public PlacesScreen() {
 			InitializeComponent();
-			addPlaceButton.Item.Image = ImageCache.GetAddImage(addPlaceButton.ClientSize.Height - 8);
+			addPlaceButton.View.Image = ImageCache.GetAddImage(addPlaceButton.ClientSize.Height - 8);
 		}
 
 		public PlacesScreen(string title, Place initialPlace)

@@ -237,7 +237,6 @@ namespace AlneNex.Windows.Forms.Mobile
 				m_screens.Peek().Control.Enabled = false;
 			}
 
-			screen.Host = this;
 			// The screen is pushed before the handlers run, so they see it as the top of the
 			// stack.
 			m_screens.Push(screen);
@@ -247,7 +246,7 @@ namespace AlneNex.Windows.Forms.Mobile
 
 			this.OnShowingScreen(screen);
 
-			screen.Showing();
+			screen.Showing(this);
 
 			Text = screen.Title;
 			Menu = screen.Menu;

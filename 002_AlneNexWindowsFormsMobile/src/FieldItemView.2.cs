@@ -170,6 +170,8 @@ namespace AlneNex.Windows.Forms.Mobile
 
 		protected override void DrawTopLayer(TemplatedPaintEventArgs args)
 		{
+			// The image, when one is set, goes under the fields.
+			base.DrawTopLayer(args);
 			foreach(Field field in m_fields) {
 				Rectangle r=field.RelativeRectangle;
 				Rectangle cr=ClientRectangle;

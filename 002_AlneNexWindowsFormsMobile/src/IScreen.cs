@@ -22,11 +22,6 @@ namespace AlneNex.Windows.Forms.Mobile {
     Control DefaultFocus { get; }
 
     /// <summary>
-    /// Returns or specifies the screen host that owns this screen.
-    /// </summary>
-    IScreenHost Host { get; set; }
-
-    /// <summary>
     /// Returns the optional main menu. Only a screen that returns 'true' in the 'AutoDock' 
     /// property will have its menu wired as main menu for the main form.
     /// </summary>
@@ -53,6 +48,7 @@ namespace AlneNex.Windows.Forms.Mobile {
     /// <summary>
     /// A notification that the screen is about to be shown.
     /// </summary>
-    void Showing();
+    /// <param name="host">The screen host that owns this screen.</param>
+    void Showing(IScreenHost host);
   }
 }

@@ -14,9 +14,32 @@ namespace AlneNex.Windows.Forms.Mobile
         private Rectangle m_clientRectangle = Rectangle.Empty;
         private Image m_cachedImage;
         private BaseTemplatedControl m_parent;
+        private string m_text;
+        private ContentAlignmentEx m_alignment;
+        private float m_lineCount = 1.5f;
+        private int m_lineHeight;
+        private Image m_image;
 
         public ItemView()
         {
+        }
+
+        /// <summary>
+        /// An item as tall as <paramref name="lineCount"/> lines of the parent's font.
+        /// </summary>
+        public ItemView(float lineCount)
+        {
+            m_lineCount = lineCount;
+        }
+
+        /// <summary>
+        /// An item showing <paramref name="text"/> at <paramref name="alignment"/>.
+        /// </summary>
+        public ItemView(string text, ContentAlignmentEx alignment, float lineCount)
+            : this(lineCount)
+        {
+            m_text = text;
+            m_alignment = alignment;
         }
 
         public virtual bool CachePainting
@@ -55,11 +78,35 @@ namespace AlneNex.Windows.Forms.Mobile
             }
         }
 
+        /// <summary>
+        /// An image drawn centred over the item.
+        /// </summary>
+        public Image Image
+        {
+            get { return m_image; }
+            set
+            {
+                if (value != m_image)
+                {
+                    m_image = value;
+                    Invalidate();
+                }
+            }
+        }
+
         public bool IsPressed
         {
             // Reads false while the pointer is held down but dragged outside the item, so the
             // pressed look goes away without ending the press.
             get { return m_isPressed && (!m_isPressedButOut); }
+        }
+
+        /// <summary>
+        /// The height of a line of the parent's font, as of the last layout or drawing.
+        /// </summary>
+        protected int LineHeight
+        {
+            get { return m_lineHeight; }
         }
 
         public BaseTemplatedControl Parent
@@ -91,6 +138,11 @@ namespace AlneNex.Windows.Forms.Mobile
             get { return false; }
         }
 
+        protected string Text
+        {
+            get { return m_text; }
+        }
+
         /// <summary>
         /// Does nothing without a parent, including leaving any cached bitmap in place.
         /// </summary>
@@ -120,21 +172,38 @@ namespace AlneNex.Windows.Forms.Mobile
             Tools.DrawTemplate(e, image, Parent.TemplateMargins, Parent.StretchHorizontally, Parent.StretchVertically, ClientRectangle);
         }
 
+        /// <summary>
+        /// Draws the image centred, then the text at its alignment, half a line in from the sides.
+        /// </summary>
         protected virtual void DrawTopLayer(TemplatedPaintEventArgs e)
         {
+            Rectangle rect = ClientRectangle;
+            if (m_image != null)
+            {
+                Rectangle imageRect = new Rectangle(rect.Left + (rect.Width - m_image.Width) / 2,
+                    rect.Top + (rect.Height - m_image.Height) / 2, m_image.Width, m_image.Height);
+                e.Graphics.DrawImage(m_image, imageRect, 0, 0, m_image.Width, m_image.Height, GraphicsUnit.Pixel, e.Attributes);
+            }
+            if (!string.IsNullOrEmpty(m_text))
+            {
+                rect.Inflate(-LineHeight / 2, 0);
+                TextControlField.SetAlignment(e.StringFormat, m_alignment);
+                e.Graphics.DrawString(m_text, e.NormalFont, e.ForegroundBrush, rect, e.StringFormat);
+            }
         }
 
         protected internal virtual Size GetPreferredSize(TemplatedPaintEventArgs args, Rectangle workingRect, Orientation orientation)
         {
+            m_lineHeight = args.LineHeight;
             if (orientation == Orientation.Horizontal)
             {
                 // With LineHeight 20 in a parent 240 wide, the size is 220 by the working height;
-                // vertically it is the working width by 30.
+                // vertically it is the working width by the line count's lines, 30 for 1.5.
                 return new Size(Parent.ClientSize.Width - args.LineHeight, workingRect.Height);
             }
             else
             {
-                return new Size(workingRect.Width, args.LineHeight + (args.LineHeight / 2));
+                return new Size(workingRect.Width, (int)(args.LineHeight * m_lineCount));
             }
         }
 
@@ -238,6 +307,7 @@ namespace AlneNex.Windows.Forms.Mobile
             if (Parent == null)
                 return;
 
+            m_lineHeight = e.LineHeight;
             Image image = m_cachedImage;
 
             if (image == null && CachePainting)

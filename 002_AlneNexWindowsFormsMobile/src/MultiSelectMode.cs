@@ -7,7 +7,7 @@ namespace AlneNex.Windows.Forms.Mobile {
     /// <summary>
     /// Multi selection is turned off.
     /// </summary>
-    Disabled,
+    None,
 
     /// <summary>
     /// Keys like CTRL an SHIFT are interpreted automatically when making multiple selections.

@@ -4,15 +4,15 @@ using System.Windows.Forms;
 
 namespace AlneNex.Windows.Forms.Mobile {
     /// <summary>
-    /// A button whose content is a FieldItemView; mouse, key, focus and appearance changes are
-    /// forwarded to the view, which decides pressed and selected state.
+    /// A button whose content is an ItemView, by default a FieldItemView; mouse, key, focus and
+    /// appearance changes are forwarded to the view, which decides pressed and selected state.
     /// </summary>
     public class TemplatedButton : BaseTemplatedControl {
         /// <summary>
         /// Created at field initialization, which runs before the base constructor calls
         /// Initialize, so View is non-null when the overridden Initialize parents it.
         /// </summary>
-        private FieldItemView m_view = new FieldItemView();
+        private ItemView m_view = new FieldItemView();
 
         /// <summary>
         /// False means the view's fields must be laid out again before the next draw; cleared by
@@ -23,7 +23,7 @@ namespace AlneNex.Windows.Forms.Mobile {
         public TemplatedButton() {
             // Field changes only mark the layout stale; the new layout happens lazily in the next
             // DrawBackground.
-            m_view.FieldsChanged += new EventHandler(OnFieldsChanged);
+            ((FieldItemView)m_view).FieldsChanged += new EventHandler(OnFieldsChanged);
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace AlneNex.Windows.Forms.Mobile {
         /// Gets or sets the item to display in this button.
         /// </summary>
         /// <value>The view.</value>
-        public FieldItemView View {
+        public ItemView View {
             get { return m_view; }
             set {
                 if (value == null)
@@ -65,8 +65,8 @@ namespace AlneNex.Windows.Forms.Mobile {
                         value.Parent = this;
                     }
                     m_view = value;
-                    // Laid-out state is not reset here, so the new view keeps whatever layout it
-                    // had until a resize or field change clears m_layedOut.
+                    // The new view is laid out at the next draw.
+                    m_layedOut = false;
                     m_view.Invalidate();
                 }
             }

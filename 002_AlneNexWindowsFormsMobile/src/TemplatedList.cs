@@ -1475,17 +1475,11 @@ namespace AlneNex.Windows.Forms.Mobile
 
         protected override void DrawForeground(TemplatedPaintEventArgs args)
         {
-            IntPtr hdc = args.Graphics.GetHdc();
+            // Shifting the transform by the scroll offset lets items draw in content coordinates.
+            // GDI+ refuses drawing on a Graphics whose HDC is held, so no viewport origin is set.
+            args.Graphics.TranslateTransform(-Offset.X, -Offset.Y);
             try
             {
-                try
-                {
-                    // Shifting the viewport origin lets items draw in content coordinates. Failure
-                    // is ignored, and the items are then drawn unshifted.
-                    CoreDll.SetViewportOrgEx(hdc, -Offset.X, -Offset.Y, IntPtr.Zero);
-                }
-                catch 
-                { }
 
                 Rectangle clip = args.ClipRectangle;
                 Rectangle cli = args.ClientRectangle;
@@ -1516,7 +1510,7 @@ namespace AlneNex.Windows.Forms.Mobile
             }
             finally
             {
-                args.Graphics.ReleaseHdc(hdc);
+                args.Graphics.ResetTransform();
             }
         }
 

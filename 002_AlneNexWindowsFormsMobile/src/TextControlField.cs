@@ -47,26 +47,40 @@ namespace AlneNex.Windows.Forms.Mobile {
         args.Graphics.FillRectangle(args.Resources.GetSolidBrush(BackColor), clientRect);
       }
 
-      // Left-hand flags map to Near and right-hand flags to Far, and anything else is centred; a
-      // value combining left and right flags counts as Near because that test runs first.
-      args.StringFormat.Alignment =
-        (Alignment & (ContentAlignmentEx.TopLeft | ContentAlignmentEx.MiddleLeft | ContentAlignmentEx.BottomLeft)) != 0 ? StringAlignment.Near :
-        (Alignment & (ContentAlignmentEx.TopRight | ContentAlignmentEx.MiddleRight | ContentAlignmentEx.BottomRight)) != 0 ? StringAlignment.Far :
-        StringAlignment.Center;
-
-      // Top flags map to Near and bottom flags to Far, so Middle flags and a zero value both fall
-      // through to Center.
-      args.StringFormat.LineAlignment =
-        (Alignment & (ContentAlignmentEx.TopLeft | ContentAlignmentEx.TopCenter | ContentAlignmentEx.TopRight)) != 0 ? StringAlignment.Near :
-        (Alignment & (ContentAlignmentEx.BottomLeft | ContentAlignmentEx.BottomCenter | ContentAlignmentEx.BottomRight)) != 0 ? StringAlignment.Far :
-        StringAlignment.Center;
+      SetAlignment(args.StringFormat, Alignment);
 
       // The shared StringFormat is overwritten on every draw, so whatever state an earlier field
       // left in it has no effect here.
       args.StringFormat.FormatFlags = WordWrap ? 0 : StringFormatFlags.NoWrap;
-      // The text, font and default colour all come from the parent control rather than from this
-      // field; an empty ForeColor falls back to the parent's.
-      args.Graphics.DrawString(view.Parent.Text, view.Parent.Font, args.Resources.GetSolidBrush(ForeColor.IsEmpty ? view.Parent.ForeColor : ForeColor), clientRect, args.StringFormat);
+      // The font and default colour come from the parent control rather than from this field; an
+      // empty ForeColor falls back to the parent's.
+      args.Graphics.DrawString(GetText(view), view.Parent.Font, args.Resources.GetSolidBrush(ForeColor.IsEmpty ? view.Parent.ForeColor : ForeColor), clientRect, args.StringFormat);
+    }
+
+    /// <summary>
+    /// Sets the string format's alignments to a content alignment.
+    /// </summary>
+    internal static void SetAlignment(StringFormat format, ContentAlignmentEx alignment) {
+      // Left-hand flags map to Near and right-hand flags to Far, and anything else is centred; a
+      // value combining left and right flags counts as Near because that test runs first.
+      format.Alignment =
+        (alignment & (ContentAlignmentEx.TopLeft | ContentAlignmentEx.MiddleLeft | ContentAlignmentEx.BottomLeft)) != 0 ? StringAlignment.Near :
+        (alignment & (ContentAlignmentEx.TopRight | ContentAlignmentEx.MiddleRight | ContentAlignmentEx.BottomRight)) != 0 ? StringAlignment.Far :
+        StringAlignment.Center;
+
+      // Top flags map to Near and bottom flags to Far, so Middle flags and a zero value both fall
+      // through to Center.
+      format.LineAlignment =
+        (alignment & (ContentAlignmentEx.TopLeft | ContentAlignmentEx.TopCenter | ContentAlignmentEx.TopRight)) != 0 ? StringAlignment.Near :
+        (alignment & (ContentAlignmentEx.BottomLeft | ContentAlignmentEx.BottomCenter | ContentAlignmentEx.BottomRight)) != 0 ? StringAlignment.Far :
+        StringAlignment.Center;
+    }
+
+    /// <summary>
+    /// The text this field shows: the parent control's.
+    /// </summary>
+    protected virtual string GetText(FieldItemView view) {
+      return view.Parent.Text;
     }
 
     /// <summary>
@@ -80,10 +94,10 @@ namespace AlneNex.Windows.Forms.Mobile {
       // Wrapped text is measured against the given width; a width of 0 falls through to the
       // single-line measurement below.
       if (WordWrap && width > 0) {
-        return Tools.MeasureStringHeight(args.Graphics, view.Parent.Text, view.Parent.Font, width);
+        return Tools.MeasureStringHeight(args.Graphics, GetText(view), view.Parent.Font, width);
       }
       
-      Size textSize = args.Graphics.MeasureString(view.Parent.Text, view.Parent.Font).ToSize();
+      Size textSize = args.Graphics.MeasureString(GetText(view), view.Parent.Font).ToSize();
       // Only a zero width is replaced with the natural text width; a non-zero hint is left as
       // passed.
       if (width == 0) { width = textSize.Width; }
@@ -98,7 +112,7 @@ namespace AlneNex.Windows.Forms.Mobile {
     /// <param name="height">A hint for how much vertical space is available.
     /// If the value is zero, you should return a preferred height as well if you can.</param>
     protected override int GetPreferredWidth(TemplatedPaintEventArgs args, FieldItemView view, ref int height) {
-      Size textSize = args.Graphics.MeasureString(view.Parent.Text, view.Parent.Font).ToSize();
+      Size textSize = args.Graphics.MeasureString(GetText(view), view.Parent.Font).ToSize();
       // A zero height hint is filled in with the single-line text height, mirroring the width
       // handling in GetPreferredHeight.
       if (height == 0) { height = textSize.Height; }

@@ -320,32 +320,13 @@ namespace AlneNex.Windows.Forms.Mobile
         #region Text
 
         /// <summary>
-        /// Returns the height DrawText reports for the text wrapped at the given width.
+        /// Returns the height of the text wrapped at the given width.
         /// </summary>
         public static int MeasureStringHeight(Graphics graphics, string text, Font font, int width)
         {
-            IntPtr hdc = graphics.GetHdc();
-            // The HFONT from ToHfont is selected into the DC and then deselected, but never
-            // deleted.
-            IntPtr oldFont = font == null ? IntPtr.Zero : SelectObject(hdc, font.ToHfont());
-
-            try
-            {
-                RECT r = new RECT();
-                r.right = width;
-
-                // DT_CALCRECT only measures; nothing is drawn. A null text throws here.
-                return DrawText(hdc, text, text.Length, ref r,
-                    DT_CALCRECT | DT_WORDBREAK);
-            }
-            finally
-            {
-                if (font != null)
-                {
-                    SelectObject(hdc, oldFont);
-                }
-                graphics.ReleaseHdc(hdc);
-            }
+            // The device measured with coredll.dll's DrawText (DT_CALCRECT | DT_WORDBREAK); GDI+
+            // measures the same wrap, and a held HDC would block it.
+            return (int)Math.Ceiling(graphics.MeasureString(text, font, width).Height);
         }
 		#endregion Text
 	}
