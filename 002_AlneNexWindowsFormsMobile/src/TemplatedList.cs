@@ -1549,10 +1549,9 @@ namespace AlneNex.Windows.Forms.Mobile
                     float proportion = (float)(x - m_scrollShaftRectangle.Left - m_scrollThumbRectangle.Width / 2)
                         / (float)(m_scrollShaftRectangle.Width - m_scrollThumbRectangle.Width);
                     proportion = Math.Min(1, Math.Max(0, proportion));
-                    // The thumb-centre proportion is applied to the full content length, not
-                    // m_maxOffset, so the result can exceed the limit. Callers do not pass it
-                    // through AdjustOffset.
-                    offset.X = (int)Math.Floor(m_fullRectangle.Width * proportion);
+                    // The thumb-centre proportion is applied to the scroll range, so the end of
+                    // the shaft shows the end of the content.
+                    offset.X = (int)Math.Floor(m_maxOffset * proportion);
                 }
             }
             else
@@ -1562,7 +1561,7 @@ namespace AlneNex.Windows.Forms.Mobile
                     float proportion = (float)(y - m_scrollShaftRectangle.Top - m_scrollThumbRectangle.Height / 2)
                         / (float)(m_scrollShaftRectangle.Height - m_scrollThumbRectangle.Height);
                     proportion = Math.Min(1, Math.Max(0, proportion));
-                    offset.Y = (int)Math.Floor(m_fullRectangle.Height * proportion);
+                    offset.Y = (int)Math.Floor(m_maxOffset * proportion);
                 }
             }
             return offset;

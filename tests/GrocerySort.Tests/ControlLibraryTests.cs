@@ -233,9 +233,9 @@ namespace GrocerySort.Tests.Library
             Paint(list).Dispose();
             Assert.Equal(200 - 20 - list.ColumnSpacing, list.Items[0].ClientRectangle.Width);
 
-            Tap(list, new Point(190, 398));
-            Settle(list);
+            Mouse(list, "Down", 190, 398);
             Assert.Equal(MaxOffset(list), list.Offset.Y);
+            Mouse(list, "Up", 190, 398);
         }
 
         [Fact]
