@@ -177,8 +177,8 @@ namespace GrocerySort.Tests
             try
             {
                 File.WriteAllText(file, xml);
-                object settings = Activator.CreateInstance(App.SettingsType);
-                App.SettingsType.GetMethod("Load").Invoke(settings, new object[] { file });
+                Settings settings = new Settings();
+                settings.Load(file);
                 Assert.Equal(expected, App.DescribeSettings(settings));
             }
             finally
@@ -191,8 +191,7 @@ namespace GrocerySort.Tests
         public void StockItemNamesAreReadFromTheStockOnEachEnumeration()
         {
             List<StockItem> stock = Stock("Milk", "Bread").ToList();
-            Type type = typeof(Database).Assembly.GetType("AlneNex.GrocerySort.Mobile.StockItemNameEnumerable");
-            IEnumerable<string> names = (IEnumerable<string>)Activator.CreateInstance(type, new object[] { stock });
+            IEnumerable<string> names = new StockItemNameEnumerable(stock);
             Assert.Equal(new[] { "Milk", "Bread" }, names);
             stock.Add(new StockItem("Eggs", null));
             Assert.Equal(new[] { "Milk", "Bread", "Eggs" }, names);

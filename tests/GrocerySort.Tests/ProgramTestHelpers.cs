@@ -71,30 +71,18 @@ namespace GrocerySort.Tests
         }
     }
 
-    /// <summary>
-    /// The program's internal classes, reached by reflection: the built assemblies carry no
-    /// InternalsVisibleTo attribute.
-    /// </summary>
     static class App
     {
-        public static readonly Type Program = typeof(Database).Assembly.GetType("AlneNex.GrocerySort.Mobile.Program");
-        public static readonly Type SettingsType = typeof(Database).Assembly.GetType("AlneNex.GrocerySort.Mobile.Settings");
-
-        public static object Settings
-        {
-            get { return Program.GetProperty("Settings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null); }
-        }
-
         public static void Set(bool hideCompleted, bool hideVirtual, bool updateOrder)
         {
-            Ui.Set(Settings, "HideCompletedGroceries", hideCompleted);
-            Ui.Set(Settings, "HideVirtualGroceries", hideVirtual);
-            Ui.Set(Settings, "UpdateGroceryListOrder", updateOrder);
+            Program.Settings.HideCompletedGroceries = hideCompleted;
+            Program.Settings.HideVirtualGroceries = hideVirtual;
+            Program.Settings.UpdateGroceryListOrder = updateOrder;
         }
 
-        public static string DescribeSettings(object settings)
+        public static string DescribeSettings(Settings settings)
         {
-            return string.Join(",", new[] { "HideCompletedGroceries", "HideVirtualGroceries", "UpdateGroceryListOrder" }.Select(p => Ui.Get<bool>(settings, p)));
+            return settings.HideCompletedGroceries + "," + settings.HideVirtualGroceries + "," + settings.UpdateGroceryListOrder;
         }
 
         /// <summary>Everything a database holds, references written as indexes.</summary>
@@ -149,11 +137,6 @@ namespace GrocerySort.Tests
         {
             FieldInfo field = owner.GetType().GetField(member, Any);
             return (T)(field != null ? field.GetValue(owner) : owner.GetType().GetProperty(member, Any).GetValue(owner, null));
-        }
-
-        public static void Set(object owner, string property, object value)
-        {
-            owner.GetType().GetProperty(property, Any).SetValue(owner, value, null);
         }
 
         public static void Click(object screen, string menuItem)
@@ -288,7 +271,7 @@ namespace GrocerySort.Tests
         {
             m_thread = new Thread(() =>
             {
-                try { App.Program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
+                try { typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
                 catch (Exception e) { Error = e; }
             });
             m_thread.Start();

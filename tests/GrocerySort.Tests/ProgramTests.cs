@@ -219,7 +219,7 @@ namespace GrocerySort.Tests
             TextBox title = Ui.Get<TextBox>(places, "titleTextBox");
             TemplatedList list = Ui.Get<TemplatedList>(places, "placeList");
             Assert.Equal("Week", title.Text);
-            Assert.Same(corner, Ui.Get<Place>(list.FocusedItem, "Place"));
+            Assert.Same(corner, ((PlaceView)list.FocusedItem).Place);
             title.Text = "Weekend";
             Ui.Tap(list, Ui.ViewOf(list, "Place", market));
             Ui.Click(places, "doneMenuItem");
@@ -244,7 +244,7 @@ namespace GrocerySort.Tests
             EditPlace("Bakery", true, "doneMenuItem");
             Place bakery = Database.ActiveDatabase.Places.Single(p => p.Name == "Bakery");
             Assert.True(bakery.Virtual);
-            Assert.Same(bakery, Ui.Get<Place>(list.FocusedItem, "Place"));
+            Assert.Same(bakery, ((PlaceView)list.FocusedItem).Place);
 
             Ui.Slide(list, Ui.ViewOf(list, "Place", bakery), 1);
             EditPlace("Baker", false, "cancelMenuItem");
@@ -316,10 +316,10 @@ namespace GrocerySort.Tests
             TemplatedList list = Ui.Get<TemplatedList>(root, "groceriesList");
 
             ToggleOptions(root, "cancelMenuItem");
-            Assert.Equal("False,False,True", App.DescribeSettings(App.Settings));
+            Assert.Equal("False,False,True", App.DescribeSettings(Program.Settings));
             Assert.Equal(2, list.Items.Count);
             ToggleOptions(root, "doneMenuItem");
-            Assert.Equal("True,True,True", App.DescribeSettings(App.Settings));
+            Assert.Equal("True,True,True", App.DescribeSettings(Program.Settings));
             Assert.IsType<MessageView>(Assert.Single(list.Items));
         }
 
@@ -358,14 +358,14 @@ namespace GrocerySort.Tests
             Ui.Tap(options, options.Items.Last());
             Ui.Click(Top<OptionsScreen>(), "doneMenuItem");
 
-            string saved = App.Describe(Database.ActiveDatabase) + "|" + App.DescribeSettings(App.Settings);
+            string saved = App.Describe(Database.ActiveDatabase) + "|" + App.DescribeSettings(Program.Settings);
             Assert.Matches(@"^\|Milk:-\|Market\[\]\|Week@0Market \d+:0Milk//@\d+\|False,True,True$", saved);
             Assert.Equal(saved, App.NextStart(null, () =>
             {
                 Database db = new Database();
                 db.Load(Database.DefaultFileName);
-                object settings = Activator.CreateInstance(App.SettingsType);
-                App.SettingsType.GetMethod("Load").Invoke(settings, new[] { App.SettingsType.GetProperty("DefaultFileName").GetValue(null, null) });
+                Settings settings = new Settings();
+                settings.Load(Settings.DefaultFileName);
                 App.Return(App.Describe(db) + "|" + App.DescribeSettings(settings));
             }));
         }
