@@ -19,6 +19,9 @@ namespace AlneNex.Windows.Forms.Mobile
         // Text does not.
         private bool m_typed;
         private bool m_completing;
+        // Set by a press that gives the box focus: the click places the caret after OnGotFocus has
+        // selected the text, so the release selects it again.
+        private bool m_focusingClick;
 
         /// <summary>
         /// Occurs when MatchCount has changed.
@@ -81,6 +84,16 @@ namespace AlneNex.Windows.Forms.Mobile
             Invalidate();
         }
 
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (m_focusingClick)
+            {
+                m_focusingClick = false;
+                SelectAll();
+            }
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             m_typed = !char.IsControl(e.KeyChar);
@@ -118,6 +131,9 @@ namespace AlneNex.Windows.Forms.Mobile
 
         protected override void WndProc(ref Message m)
         {
+            // WM_LBUTTONDOWN
+            if (m.Msg == 0x0201)
+                m_focusingClick = !Focused;
             base.WndProc(ref m);
             // WM_PAINT: the hint is drawn over the empty box after the box has painted itself.
             if (m.Msg == 0x000F && TextLength == 0 && !Focused && m_watermark.Length > 0)

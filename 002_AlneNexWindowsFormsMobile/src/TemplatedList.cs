@@ -1168,6 +1168,12 @@ namespace AlneNex.Windows.Forms.Mobile
             base.OnLostFocus(e);
         }
 
+        protected override bool IsInputKey(Keys keyData)
+        {
+            // Desktop Windows Forms takes Left and Right as dialog keys; the list takes them itself.
+            return keyData == Keys.Left || keyData == Keys.Right || base.IsInputKey(keyData);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             switch (e.KeyCode)

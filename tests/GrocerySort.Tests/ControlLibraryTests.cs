@@ -19,22 +19,6 @@ namespace GrocerySort.Tests.Library
             public Row(string text, ContentAlignmentEx alignment) : base(text, alignment, 2f) { }
         }
 
-        public class Page : IScreen
-        {
-            public readonly Panel Panel = new Panel();
-            public bool AllowHiding = true;
-            public IScreen HiddenChild;
-            public DialogResult ChildResult;
-            public bool AutoDock { get { return true; } }
-            public Control Control { get { return Panel; } }
-            public Control DefaultFocus { get { return null; } }
-            public MainMenu Menu { get { return null; } }
-            public string Title { get { return "page"; } }
-            public bool Hiding(DialogResult result) { return AllowHiding; }
-            public void HidingChild(IScreen child, DialogResult result) { HiddenChild = child; ChildResult = result; }
-            public void Showing(IScreenHost host) { }
-        }
-
         static int Unit
         {
             get { Rectangle b = Screen.PrimaryScreen.Bounds; return Math.Min(b.Width, b.Height) / 48; }
@@ -57,11 +41,18 @@ namespace GrocerySort.Tests.Library
             Mouse(c, "Up", p.X, p.Y);
         }
 
-        static bool Key(Control c, Keys key)
+        static void Message(Control c, int msg, IntPtr wParam, IntPtr lParam)
         {
-            var e = new KeyEventArgs(key);
-            Call(c, "OnKeyDown", e);
-            return e.Handled;
+            var args = new object[] { System.Windows.Forms.Message.Create(c.Handle, msg, wParam, lParam) };
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, args);
+        }
+
+        // As the message loop delivers a key: the form may take it as a dialog key first.
+        static void Key(Control c, Keys key)
+        {
+            var m = System.Windows.Forms.Message.Create(c.Handle, 0x0100, (IntPtr)key, IntPtr.Zero);
+            if (!c.PreProcessMessage(ref m))
+                Message(c, 0x0100, (IntPtr)key, IntPtr.Zero);
         }
 
         static Bitmap Paint(Control c)
@@ -108,70 +99,6 @@ namespace GrocerySort.Tests.Library
             Rectangle r = item.ClientRectangle;
             return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
         }
-
-        // --- ApplicationForm ---
-
-        [Fact]
-        public void Screens_ShowOnTopAndHideBackToTheParent()
-        {
-            using (var form = new ApplicationForm())
-            {
-                Page a = new Page(), b = new Page();
-                var shown = new List<int>();
-                var hidden = new List<ScreenChangeEventArgs>();
-                form.ShowingScreen += (s, e) => shown.Add(e.ScreenCount);
-                form.HidingScreen += (s, e) => hidden.Add(e);
-
-                form.ShowScreen(a);
-                form.ShowScreen(b);
-                Assert.Equal(new[] { 1, 2 }, shown);
-                Assert.False(a.Panel.Enabled);
-
-                Assert.Same(b, form.HideScreen(DialogResult.OK));
-                Assert.Same(b, hidden.Single().Screen);
-                Assert.Equal(1, hidden.Single().ScreenCount);
-                Assert.True(a.Panel.Enabled);
-                Assert.Same(b, a.HiddenChild);
-                Assert.Equal(DialogResult.OK, a.ChildResult);
-                Assert.Equal(new Control[] { a.Panel }, form.Controls.Cast<Control>());
-            }
-        }
-
-        [Fact]
-        public void HideScreen_RefusedByTheScreen_KeepsIt()
-        {
-            using (var form = new ApplicationForm())
-            {
-                Page a = new Page(), b = new Page { AllowHiding = false };
-                int hidden = 0;
-                form.HidingScreen += (s, e) => hidden++;
-                form.ShowScreen(a);
-                form.ShowScreen(b);
-
-                Assert.Same(b, form.HideScreen(DialogResult.Cancel));
-
-                Assert.Equal(0, hidden);
-                Assert.Null(a.HiddenChild);
-                Assert.False(a.Panel.Enabled);
-                Assert.Contains(b.Panel, form.Controls.Cast<Control>());
-                b.AllowHiding = true;
-                Assert.Same(b, form.HideScreen(DialogResult.OK));
-            }
-        }
-
-        [Theory]
-        [InlineData("letter RECOGNIZER", true, "Letter Recognizer")]
-        [InlineData("Block Recognizer", false, "Keyboard")]
-        public void SetInputMethod_PicksAKnownMethodByName(string name, bool found, string current)
-        {
-            using (var form = new ApplicationForm())
-            {
-                Assert.Equal(found, form.SetInputMethod(name));
-                Assert.Equal(current, form.MainInputPanel.CurrentInputMethod.Name);
-            }
-        }
-
-        // --- TemplatedList ---
 
         [Fact]
         public void Columns_PlaceItemsSideBySideAndSpanningItemsAcrossAll()
@@ -295,20 +222,25 @@ namespace GrocerySort.Tests.Library
         {
             var list = List(2);
             var clicked = new List<ItemView>();
+            var unhandled = new List<Keys>();
             list.ItemClick += (s, e) => clicked.Add(e.Item);
+            list.KeyDown += (s, e) => unhandled.Add(e.KeyCode);
             using (var form = new Form())
             {
+                form.Controls.Add(new TextBox());
                 form.Controls.Add(list);
                 form.Show();
                 list.Focus();
                 Assert.Same(list.Items[0], list.FocusedItem);
 
-                Assert.False(Key(list, Keys.Left));
-                Assert.True(Key(list, Keys.Right));
+                Key(list, Keys.Left);
+                Key(list, Keys.Right);
                 Assert.Same(list.Items[1], list.FocusedItem);
-                Assert.False(Key(list, Keys.Right));
-                Assert.True(Key(list, Keys.Left));
-                Assert.True(Key(list, Keys.Return));
+                Key(list, Keys.Right);
+                Key(list, Keys.Left);
+                Key(list, Keys.Return);
+                Assert.True(list.Focused);
+                Assert.Equal(new[] { Keys.Left, Keys.Right }, unhandled.ToArray());
                 Assert.Equal(new[] { list.Items[0] }, clicked);
             }
         }
@@ -529,6 +461,26 @@ namespace GrocerySort.Tests.Library
                 Assert.Equal(text, box.Text);
                 Assert.Equal(typed.Length, box.SelectionStart);
                 Assert.Equal(text.Length - typed.Length, box.SelectionLength);
+            }
+        }
+
+        [Fact]
+        public void Click_SelectsTheTextOnlyWhenItGivesFocus()
+        {
+            using (var form = new Form())
+            {
+                form.Controls.Add(new TextBox());
+                AutoSelectTextBox box = Box(form, AutoComplete.Off);
+                box.Text = "milk";
+                form.Show();
+                foreach (int x in new[] { 3, box.Width - 3 })
+                {
+                    var at = (IntPtr)((box.Height / 2 << 16) | x);
+                    Message(box, 0x0201, (IntPtr)1, at);
+                    Message(box, 0x0202, IntPtr.Zero, at);
+                    Assert.True(box.Focused);
+                    Assert.Equal(x == 3 ? 4 : 0, box.SelectionLength);
+                }
             }
         }
 

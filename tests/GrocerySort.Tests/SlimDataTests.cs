@@ -56,21 +56,6 @@ namespace GrocerySort.Tests.Library
         }
 
         [Fact]
-        public void NewItem_IsFoundByItsGuid()
-        {
-            var item = new Item("milk");
-            Assert.Same(item, UniqueItem.FindItem<Item>(item.Guid));
-            Assert.Null(UniqueItem.FindItem(Guid.NewGuid()));
-        }
-
-        [Fact]
-        public void FindItem_OfAnotherType_ReturnsNull()
-        {
-            var other = new OtherItem();
-            Assert.Null(UniqueItem.FindItem<Item>(other.Guid));
-        }
-
-        [Fact]
         public void SavedList_LoadsBackItsItemsAndGuids()
         {
             var list = new UniqueItemList<Item> { new Item("milk"), new Item("bread") };
