@@ -17,7 +17,6 @@ namespace AlneNex.Windows.Forms.Mobile
         private string m_text;
         private ContentAlignmentEx m_alignment;
         private float m_lineCount = 1.5f;
-        private int m_lineHeight;
         private Image m_image;
 
         public ItemView()
@@ -102,11 +101,11 @@ namespace AlneNex.Windows.Forms.Mobile
         }
 
         /// <summary>
-        /// The height of a line of the parent's font, as of the last layout or drawing.
+        /// The height of a line of the parent's font; 0 without a parent.
         /// </summary>
         protected int LineHeight
         {
-            get { return m_lineHeight; }
+            get { return m_parent == null ? 0 : m_parent.Font.Height; }
         }
 
         public BaseTemplatedControl Parent
@@ -194,7 +193,6 @@ namespace AlneNex.Windows.Forms.Mobile
 
         protected internal virtual Size GetPreferredSize(TemplatedPaintEventArgs args, Rectangle workingRect, Orientation orientation)
         {
-            m_lineHeight = args.LineHeight;
             if (orientation == Orientation.Horizontal)
             {
                 // With LineHeight 20 in a parent 240 wide, the size is 220 by the working height;
@@ -307,7 +305,6 @@ namespace AlneNex.Windows.Forms.Mobile
             if (Parent == null)
                 return;
 
-            m_lineHeight = e.LineHeight;
             Image image = m_cachedImage;
 
             if (image == null && CachePainting)
