@@ -165,7 +165,9 @@ namespace AlneNex.GrocerySort.Mobile
 
       protected override void Save(XmlWriter writer)
       {
-         writer.WriteAttributeString("BoughtDate", XmlConvert.ToString(m_boughtDate, XmlDateTimeSerializationMode.Utc));
+         // The field holds UTC times; the not-bought marker is written as UTC too, so no local
+         // offset shifts it away from DateTime.MaxValue.
+         writer.WriteAttributeString("BoughtDate", XmlConvert.ToString(DateTime.SpecifyKind(m_boughtDate, DateTimeKind.Utc), XmlDateTimeSerializationMode.Utc));
          writer.WriteAttributeString("Notes", Notes);
          writer.WriteAttributeString("Quantity", Quantity);
 
