@@ -92,8 +92,8 @@ namespace AlneNex.Windows.Forms.Mobile
 			try
 			{
 				// Creating the input panel can fail on devices without one; the failure is
-				// swallowed and the field stays null, which the methods that use MainInputPanel do
-				// not check.
+				// swallowed and the field stays null, and the methods that use MainInputPanel then
+				// go on without it.
 				m_mainInputPanel = new InputPanel();
 				m_mainInputPanel.EnabledChanged += new EventHandler(InputPanel_EnabledChanged);
 			}
@@ -264,6 +264,7 @@ namespace AlneNex.Windows.Forms.Mobile
 
 		public bool SetInputMethod(string name)
 		{
+			if (this.MainInputPanel == null) return false;
 			foreach (InputMethod inputMethod in this.MainInputPanel.InputMethods)
 			{
 				// Case-insensitive compare; the first matching input method wins.
@@ -333,7 +334,7 @@ namespace AlneNex.Windows.Forms.Mobile
 			{
 				// While the soft keyboard is up, the screen is shrunk to the visible desktop so no
 				// content sits behind it.
-				if (MainInputPanel.Enabled)
+				if (MainInputPanel != null && MainInputPanel.Enabled)
 				{
 					screenControl.Dock = DockStyle.None;
 					screenControl.Size = MainInputPanel.VisibleDesktop.Size;
@@ -353,20 +354,27 @@ namespace AlneNex.Windows.Forms.Mobile
 		// Enumerate through any child controls in screen
 		private Control GetFocusedControl()
 		{
-			// Only direct children of the top screen are checked; a focused control deeper down is
-			// not found.
+			// The search descends through the child that contains the focus, so a focused control
+			// inside a panel is found too.
 			if (m_screens.Count > 0)
 			{
 				IScreen screen = this.m_screens.Peek();
-				if (screen.Control != null)
+				Control parent = screen.Control;
+				while (parent != null)
 				{
-					foreach (Control control in screen.Control.Controls)
+					Control next = null;
+					foreach (Control control in parent.Controls)
 					{
 						if (control.Focused)
 						{
 							return control;
 						}
+						if (control.ContainsFocus)
+						{
+							next = control;
+						}
 					}
+					parent = next;
 				}
 			}
 			// Falls back to the form's first child, which may not be the focused one.

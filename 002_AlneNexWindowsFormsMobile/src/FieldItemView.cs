@@ -414,9 +414,9 @@ namespace AlneNex.Windows.Forms.Mobile {
                 args.Graphics.FillRectangle(args.Resources.GetSolidBrush(BackColor), clientRect);
             foreach (Field field in m_fields) {
                 Rectangle temp = field.RelativeRectangle;
-                // Child rectangles are relative to this group, so the group's own position and the
-                // view's client origin and padding are added before drawing.
-                temp.Offset(view.ClientRectangle.X + view.HorizontalPadding + RelativeRectangle.X, view.ClientRectangle.Y + view.VerticalPadding + RelativeRectangle.Y);
+                // Child rectangles are relative to this group, so the group's drawn position, which
+                // already holds the view's origin and padding and any outer group's, is added.
+                temp.Offset(clientRect.X, clientRect.Y);
                 field.Draw(args, temp, view);
             }
         }

@@ -64,6 +64,11 @@ namespace AlneNex.Windows.Forms.Mobile {
                         m_view.Parent = null;
                         value.Parent = this;
                     }
+                    // Field changes of the new view, not the old one, mark the layout stale.
+                    if (m_view is FieldItemView)
+                        ((FieldItemView)m_view).FieldsChanged -= new EventHandler(OnFieldsChanged);
+                    if (value is FieldItemView)
+                        ((FieldItemView)value).FieldsChanged += new EventHandler(OnFieldsChanged);
                     m_view = value;
                     // The new view is laid out at the next draw.
                     m_layedOut = false;

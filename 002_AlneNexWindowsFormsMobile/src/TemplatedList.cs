@@ -584,6 +584,10 @@ namespace AlneNex.Windows.Forms.Mobile
             set
             {
                 m_showScrollbar = value;
+                // The shaft is measured again at the next layout; without a scroll bar it takes no
+                // presses.
+                m_scrollShaftRectangle = Rectangle.Empty;
+                ResetLayout(true);
                 OnShowScrollbarChanged();
             }
         }

@@ -155,14 +155,22 @@ namespace GrocerySort.Tests.Library
         [Fact]
         public void ScrollBar_LeavesRoomBesideItemsAndPressingItsEndScrollsToTheEnd()
         {
-            var list = new TemplatedList { Size = new Size(200, 400), ShowScrollbar = true, ScrollBarWidth = 20 };
+            var list = new TemplatedList { Size = new Size(200, 400), ScrollBarWidth = 20 };
             for (int i = 0; i < 30; i++) list.Items.Add(new Row(2f));
+            Paint(list).Dispose();
+            list.ShowScrollbar = true;
             Paint(list).Dispose();
             Assert.Equal(200 - 20 - list.ColumnSpacing, list.Items[0].ClientRectangle.Width);
 
             Mouse(list, "Down", 190, 398);
             Assert.Equal(MaxOffset(list), list.Offset.Y);
             Mouse(list, "Up", 190, 398);
+
+            // Without the bar, a press there is an ordinary press on the list.
+            list.ShowScrollbar = false;
+            Mouse(list, "Down", 190, 10);
+            Mouse(list, "Up", 190, 10);
+            Assert.Equal(MaxOffset(list), list.Offset.Y);
         }
 
         [Fact]
@@ -340,6 +348,22 @@ namespace GrocerySort.Tests.Library
         }
 
         [Fact]
+        public void GroupField_DrawsAGroupWithinAGroupAtItsPlace()
+        {
+            Field inner = new GroupField(DockStyle.Top, new ImageField(Solid(Color.Red, 6, 6)) { Dock = DockStyle.Left });
+            var outer = new GroupField(DockStyle.Top, new ImageField(Solid(Color.Blue, 10, 8)) { Dock = DockStyle.Top }, inner);
+            var view = new FieldItemView(new ImageField(Solid(Color.Blue, 10, 12)) { Dock = DockStyle.Top }, outer) { HorizontalPadding = 0, VerticalPadding = 0 };
+            var list = new TemplatedList { Size = new Size(100, 100), BackColor = Color.White };
+            list.Items.Add(view);
+
+            using (Bitmap bmp = Paint(list))
+            {
+                Assert.True(Same(Color.Red, bmp.GetPixel(2, 22)));
+                Assert.False(Same(Color.Red, bmp.GetPixel(2, 10)));
+            }
+        }
+
+        [Fact]
         public void MessageView_GrowsWithItsWrappedText()
         {
             var list = new TemplatedList { Size = new Size(120, 400) };
@@ -371,6 +395,20 @@ namespace GrocerySort.Tests.Library
                 Assert.False(Same(Color.Red, bmp.GetPixel(24, 20)) || Same(Color.Red, bmp.GetPixel(35, 20)));
             }
             if (ownView) Assert.Null(old.Parent);
+        }
+
+        [Fact]
+        public void Button_LaysOutFieldsAddedToAViewSetLater()
+        {
+            var button = new TemplatedButton { Size = new Size(60, 40), BackColor = Color.White };
+            var view = new FieldItemView { HorizontalPadding = 0, VerticalPadding = 0 };
+            button.View = view;
+            Paint(button).Dispose();
+            view.Fields.Add(new ImageField(Solid(Color.Red, 10, 10)) { Dock = DockStyle.Left });
+            button.Refresh();
+
+            using (Bitmap bmp = Paint(button))
+                Assert.True(Same(Color.Red, bmp.GetPixel(5, 5)));
         }
 
         [Fact]

@@ -64,6 +64,17 @@ namespace GrocerySort.Tests
         }
 
         [Fact]
+        public void WithoutAnInputPanelTheScreensStillShowAndFillTheForm()
+        {
+            Form.m_mainInputPanel = null;
+            Form.ShowScreen(new GroceriesScreen());
+            Ui.Click(Top<GroceriesScreen>(), "newMenuItem");
+
+            Assert.Equal(DockStyle.Fill, Top<GroceryScreen>().Dock);
+            Assert.False(Form.SetInputMethod("Keyboard"));
+        }
+
+        [Fact]
         public void NewListJoinsTheDatabaseOnDoneAndOpensAgainFromTheRoot()
         {
             Form.ShowScreen(new GroceriesScreen());
