@@ -32,9 +32,12 @@ namespace AlneNex.SlimData
         private static void AddItem(UniqueItem item)
         {
             // Dictionary.Add throws ArgumentException on a guid that is already registered, so a
-            // second item with the same guid fails inside its constructor. This class never
-            // removes entries.
-            mg_globalList.Add(item.Guid,item);
+            // second item with the same guid fails inside its constructor. Only an item whose
+            // Load fails is removed again. The lock keeps items made on other threads from
+            // corrupting the registry.
+            lock( mg_globalList )
+            {   mg_globalList.Add(item.Guid,item);
+            }
         }
 
         /// <summary>
@@ -44,7 +47,9 @@ namespace AlneNex.SlimData
         {
             UniqueItem item = null;
             // On a miss TryGetValue leaves item null, so unknown guids return null.
-            mg_globalList.TryGetValue( guid, out item );
+            lock( mg_globalList )
+            {   mg_globalList.TryGetValue( guid, out item );
+            }
             return item;
         }
 
@@ -86,9 +91,14 @@ namespace AlneNex.SlimData
                     // no other thread can claim it in between.
                     newItem = new T();
                 }
-                // When Load returns false the item has already been registered under its guid. A
-                // later load of that guid therefore fails in the constructor.
-                return (newItem.Load( node ))?newItem:null;
+                // When Load returns false the item, already registered under its guid, is removed
+                // again, so a later load of that guid can succeed.
+                if( newItem.Load( node ) )
+                {   return newItem;
+                }
+                lock( mg_globalList )
+                {   mg_globalList.Remove( newItem.Guid );
+                }
             }
             catch
             {   // don't create an item for sure

@@ -211,9 +211,12 @@ namespace AlneNex.SlimData
         /// <param name="item">The item to insert.</param>
         public void Insert(int index, T item)
         {
+            // An item whose guid is already indexed is refused before anything changes.
+            if( IndexByGuid && item != null && m_index.ContainsKey( item.Guid ) )
+            {   throw new ArgumentException( "An item with the same guid is already in the list." , "item" );
+            }
             m_items.Insert(index,item);
-            // Null items may be stored but are never indexed. An item whose guid is already
-            // indexed makes m_index.Add throw ArgumentException.
+            // Null items may be stored but are never indexed.
             if( IndexByGuid && item != null )
             {   m_index.Add( item.Guid , item );
             }
@@ -251,6 +254,10 @@ namespace AlneNex.SlimData
             }
             set
             {   T item = m_items[index];
+                // A guid indexed at another position is refused before anything changes.
+                if( IndexByGuid && value != null && m_index.ContainsKey( value.Guid ) && ( item == null || item.Guid != value.Guid ) )
+                {   throw new ArgumentException( "An item with the same guid is already in the list." , "value" );
+                }
                 // The old guid leaves the index before the new one is added. Assigning an item
                 // back into its own slot therefore does not throw on the duplicate key.
                 if( IndexByGuid && item != null )
@@ -294,10 +301,11 @@ namespace AlneNex.SlimData
         /// </summary>
         /// <param name="item">The item to add.</param>
         public void Add(T item)
-        {   m_items.Add(item);
+        {   // The index comes first: a guid already in the list throws before the list changes.
             if( IndexByGuid && item != null )
             {   m_index.Add( item.Guid , item );
             }
+            m_items.Add(item);
             OnItemAdded( item );
             OnPropertyChanged( "Count" );
         }

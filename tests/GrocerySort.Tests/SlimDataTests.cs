@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using AlneNex.SlimData;
 using Xunit;
@@ -60,7 +61,7 @@ namespace GrocerySort.Tests.Library
         {
             var list = new UniqueItemList<Item> { new Item("milk"), new Item("bread") };
             string xml = Save(list);
-            // The registry never forgets: the saved guids are swapped for fresh ones to load again.
+            // The registry keeps the saved items: their guids are swapped for fresh ones to load again.
             Guid[] fresh = list.Select(i => Guid.NewGuid()).ToArray();
             for (int i = 0; i < list.Count; i++)
                 xml = xml.Replace(XmlConvert.ToString(list[i].Guid), XmlConvert.ToString(fresh[i]));
@@ -120,6 +121,23 @@ namespace GrocerySort.Tests.Library
             var milk = new Item("milk");
             var list = new UniqueItemList<Item> { milk };
             Assert.Throws<ArgumentException>(() => list.Add(milk));
+            Assert.Single(list);
+        }
+
+        [Fact]
+        public void ItemsMadeOnSeveralThreadsAreAllRegistered()
+        {
+            var made = new Item[4][];
+            Thread[] threads = Enumerable.Range(0, made.Length).Select(t => new Thread(() =>
+            {
+                try { made[t] = Enumerable.Range(0, 20000).Select(i => new Item()).ToArray(); }
+                catch (Exception) { }
+            }) { IsBackground = true }).ToArray();
+            foreach (Thread thread in threads) thread.Start();
+            foreach (Thread thread in threads) Assert.True(thread.Join(20000));
+            Assert.DoesNotContain(null, made);
+
+            Assert.All(made.SelectMany(m => m), item => Assert.Same(item, UniqueItem.FindItem(item.Guid)));
         }
     }
 }
