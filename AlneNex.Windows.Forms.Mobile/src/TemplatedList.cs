@@ -510,22 +510,22 @@ namespace AlneNex.Windows.Forms.Mobile
             }
         }
 
-        private int m_scrolBarWidth = 20;
+        private int m_scrollBarWidth = 20;
         /// <summary>
         /// Gets or sets the width of the scroll bar.
         /// </summary>
         public int ScrollBarWidth
         {
-            get { return m_scrolBarWidth; }
+            get { return m_scrollBarWidth; }
             set
             {
                 if (value < 1)
                 {
                     value = 1;
                 }
-                if (value != m_scrolBarWidth)
+                if (value != m_scrollBarWidth)
                 {
-                    m_scrolBarWidth = value;
+                    m_scrollBarWidth = value;
                     ResetLayout(true);
                 }
             }
