@@ -1816,17 +1816,17 @@ namespace AlneNex.Windows.Forms.Mobile
             }
         }
 
-        private void ToggleSelection(ItemView mouseDownItem)
+        private void ToggleSelection(ItemView item)
         {
             try
             {
-                if (mouseDownItem.Selected)
+                if (item.Selected)
                 {
-                    SelectedItems.Remove(mouseDownItem);
+                    SelectedItems.Remove(item);
                 }
                 else
                 {
-                    SelectedItems.Add(mouseDownItem);
+                    SelectedItems.Add(item);
                 }
             }
             catch { /* event handler excpetion */}
