@@ -815,10 +815,9 @@ namespace AlneNex.Windows.Forms.Mobile
 
         public override void InvalidateItem(Rectangle rect)
         {
-            Point offset = Offset;
             // Item rectangles are in content coordinates, so they are shifted by the scroll offset
             // before invalidation.
-            rect.Offset(-offset.X, -Offset.Y);
+            rect.Offset(-Offset.X, -Offset.Y);
             Invalidate(rect);
         }
 
