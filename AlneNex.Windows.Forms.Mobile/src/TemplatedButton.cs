@@ -18,7 +18,7 @@ namespace AlneNex.Windows.Forms.Mobile {
         /// False means the view's fields must be laid out again before the next draw; cleared by
         /// resize and by field changes.
         /// </summary>
-        private bool m_layedOut;
+        private bool m_laidOut;
 
         public TemplatedButton() {
             // Field changes only mark the layout stale; the new layout happens lazily in the next
@@ -71,7 +71,7 @@ namespace AlneNex.Windows.Forms.Mobile {
                         ((FieldItemView)value).FieldsChanged += new EventHandler(OnFieldsChanged);
                     m_view = value;
                     // The new view is laid out at the next draw.
-                    m_layedOut = false;
+                    m_laidOut = false;
                     m_view.Invalidate();
                 }
             }
@@ -190,8 +190,8 @@ namespace AlneNex.Windows.Forms.Mobile {
         protected override void DrawBackground(TemplatedPaintEventArgs args) {
             // Layout is done during painting because it needs the paint args to measure fields; it
             // runs once until invalidated by a resize or field change.
-            if (!m_layedOut) {
-                m_layedOut = true;
+            if (!m_laidOut) {
+                m_laidOut = true;
                 // Preferred size is computed only for its side effect of laying out the fields
                 // vertically; the returned size is discarded.
                 View.GetPreferredSize(args, ClientRectangle, Orientation.Vertical);
@@ -209,7 +209,7 @@ namespace AlneNex.Windows.Forms.Mobile {
         protected override void OnResize(EventArgs e) {
             // Marks the layout stale before the base handler drops the paint buffer, so the next
             // paint re-lays out at the new size.
-            m_layedOut = false;
+            m_laidOut = false;
             View.Invalidate();
 
             base.OnResize(e);
@@ -258,7 +258,7 @@ namespace AlneNex.Windows.Forms.Mobile {
         }
 
         private void OnFieldsChanged(object sender, EventArgs e) {
-            m_layedOut = false;
+            m_laidOut = false;
         }
     }
 }
