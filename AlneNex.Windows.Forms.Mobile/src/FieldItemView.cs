@@ -147,13 +147,13 @@ namespace AlneNex.Windows.Forms.Mobile
 			workingRect.Height=System.Math.Max(0, workingRect.Height - (VerticalPadding*2));
 			// A zero inner width or height after padding is treated as unbounded, so fields are
 			// clipped against int.MaxValue on that axis instead of collapsing to nothing.
-			Rectangle isInfinite=new Rectangle(0,0,(workingRect.Width==0?int.MaxValue:workingRect.Width),(workingRect.Height==0?int.MaxValue:workingRect.Height));
+			Rectangle clipRect=new Rectangle(0,0,(workingRect.Width==0?int.MaxValue:workingRect.Width),(workingRect.Height==0?int.MaxValue:workingRect.Height));
 			Size fieldSize;
-			foreach(Field i in m_fields) {
+			foreach(Field field in m_fields) {
 				// Each field lays out in whatever area the previous field's Layout returned, so
 				// list order decides which field takes space first.
-				workingRect=Tools.ClipRectangle(i.Layout(args,this, orientation,workingRect),isInfinite);
-				i.RelativeRectangle=Tools.ClipRectangle(i.RelativeRectangle,isInfinite);
+				workingRect=Tools.ClipRectangle(field.Layout(args,this, orientation,workingRect),clipRect);
+				field.RelativeRectangle=Tools.ClipRectangle(field.RelativeRectangle,clipRect);
 			}
 			{
 				Rectangle fieldArea=workingRect;
@@ -174,8 +174,7 @@ namespace AlneNex.Windows.Forms.Mobile
 			base.DrawTopLayer(args);
 			foreach(Field field in m_fields) {
 				Rectangle r=field.RelativeRectangle;
-				Rectangle cr=ClientRectangle;
-				r.Offset(cr.X+HorizontalPadding,ClientRectangle.Y+VerticalPadding);
+				r.Offset(ClientRectangle.X+HorizontalPadding,ClientRectangle.Y+VerticalPadding);
 				field.Draw(args, r, this);
 			}
 		}
@@ -235,18 +234,18 @@ namespace AlneNex.Windows.Forms.Mobile
 		private Field FindHit(int x, int y)
 		{
 			Field hit=null;
-			foreach(Field i in Fields) {
-				if(i.RelativeRectangle.Contains(x,y)) {
+			foreach(Field field in Fields) {
+				if(field.RelativeRectangle.Contains(x,y)) {
 					// A docked field under the pointer wins at once; an undocked one only counts
 					// if no docked field contains the point, and then the first undocked match in
 					// list order is used.
-					if(i.Dock==DockStyle.None) {
+					if(field.Dock==DockStyle.None) {
 						if(hit==null) {
-							hit=i;
+							hit=field;
 						}
 					}
 					else {
-						return i;
+						return field;
 					}
 				}
 			}
