@@ -413,11 +413,11 @@ namespace AlneNex.Windows.Forms.Mobile {
             if (BackColor != Color.Empty && BackColor != Color.Transparent)
                 args.Graphics.FillRectangle(args.Resources.GetSolidBrush(BackColor), clientRect);
             foreach (Field field in m_fields) {
-                Rectangle temp = field.RelativeRectangle;
+                Rectangle fieldRect = field.RelativeRectangle;
                 // Child rectangles are relative to this group, so the group's drawn position, which
                 // already holds the view's origin and padding and any outer group's, is added.
-                temp.Offset(clientRect.X, clientRect.Y);
-                field.Draw(args, temp, view);
+                fieldRect.Offset(clientRect.X, clientRect.Y);
+                field.Draw(args, fieldRect, view);
             }
         }
 
