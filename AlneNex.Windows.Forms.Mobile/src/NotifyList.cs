@@ -59,12 +59,12 @@ namespace AlneNex.Windows.Forms.Mobile
 
         public void RemoveAt(int index)
         {
-            T o = default(T);
+            T item = default(T);
             lock (m_items)
             {
                 try
                 {
-                    o = m_items[index];
+                    item = m_items[index];
                 }
                 catch
                 {
@@ -73,7 +73,7 @@ namespace AlneNex.Windows.Forms.Mobile
                 // An out-of-range index still throws here, so no removal event is raised.
                 m_items.RemoveAt(index);
             }
-            this.OnItemRemoved(o, index);
+            this.OnItemRemoved(item, index);
         }
 
         public T this[int index]
