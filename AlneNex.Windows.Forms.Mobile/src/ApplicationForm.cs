@@ -210,7 +210,7 @@ namespace AlneNex.Windows.Forms.Mobile
 					parent.HidingChild(screen, result);
 				}
 
-				((IDisposable)(screen as IDisposable) ?? innerControl).Dispose();
+				((screen as IDisposable) ?? innerControl).Dispose();
 
 				return screen;
 			} catch {
