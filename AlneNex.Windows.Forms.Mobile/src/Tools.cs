@@ -147,14 +147,14 @@ namespace AlneNex.Windows.Forms.Mobile
 					}
 					else
 					{
-						using (Bitmap ret = new Bitmap(src.Width, src.Height))
+						using (Bitmap tile = new Bitmap(src.Width, src.Height))
 						{
-							using (Graphics g = Graphics.FromImage(ret))
+							using (Graphics g = Graphics.FromImage(tile))
 							{
-								g.DrawImage(template, new Rectangle(0, 0, ret.Width, ret.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
+								g.DrawImage(template, new Rectangle(0, 0, tile.Width, tile.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
 							}
 
-							using (TextureBrush brush = new TextureBrush(ret))
+							using (TextureBrush brush = new TextureBrush(tile))
 							{
 								args.Graphics.FillRectangle(brush, dst);
 							}
@@ -173,14 +173,14 @@ namespace AlneNex.Windows.Forms.Mobile
 					}
 					else
 					{
-						using (Bitmap ret = new Bitmap(src.Width, src.Height))
+						using (Bitmap tile = new Bitmap(src.Width, src.Height))
 						{
-							using (Graphics g = Graphics.FromImage(ret))
+							using (Graphics g = Graphics.FromImage(tile))
 							{
-								g.DrawImage(template, new Rectangle(0, 0, ret.Width, ret.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
+								g.DrawImage(template, new Rectangle(0, 0, tile.Width, tile.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
 							}
 
-							using (TextureBrush brush = new TextureBrush(ret))
+							using (TextureBrush brush = new TextureBrush(tile))
 							{
 								args.Graphics.FillRectangle(brush, dst);
 							}
@@ -201,14 +201,14 @@ namespace AlneNex.Windows.Forms.Mobile
 					}
 					else
 					{
-						using (Bitmap ret = new Bitmap(src.Width, src.Height))
+						using (Bitmap tile = new Bitmap(src.Width, src.Height))
 						{
-							using (Graphics g = Graphics.FromImage(ret))
+							using (Graphics g = Graphics.FromImage(tile))
 							{
-								g.DrawImage(template, new Rectangle(0, 0, ret.Width, ret.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
+								g.DrawImage(template, new Rectangle(0, 0, tile.Width, tile.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
 							}
 
-							using (TextureBrush brush = new TextureBrush(ret))
+							using (TextureBrush brush = new TextureBrush(tile))
 							{
 								args.Graphics.FillRectangle(brush, dst);
 							}
@@ -227,14 +227,14 @@ namespace AlneNex.Windows.Forms.Mobile
 					}
 					else
 					{
-						using (Bitmap ret = new Bitmap(src.Width, src.Height))
+						using (Bitmap tile = new Bitmap(src.Width, src.Height))
 						{
-							using (Graphics g = Graphics.FromImage(ret))
+							using (Graphics g = Graphics.FromImage(tile))
 							{
-								g.DrawImage(template, new Rectangle(0, 0, ret.Width, ret.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
+								g.DrawImage(template, new Rectangle(0, 0, tile.Width, tile.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
 							}
 
-							using (TextureBrush brush = new TextureBrush(ret))
+							using (TextureBrush brush = new TextureBrush(tile))
 							{
 								args.Graphics.FillRectangle(brush, dst);
 							}
@@ -256,14 +256,14 @@ namespace AlneNex.Windows.Forms.Mobile
 						// The centre bitmap takes the target size on a stretched axis and the
 						// source size on a tiled one, so a brush tiles only the axes that are not
 						// stretched.
-						using (Bitmap ret = new Bitmap(horizontalStretch ? dst.Width : src.Width, verticalStretch ? dst.Height : src.Height))
+						using (Bitmap tile = new Bitmap(horizontalStretch ? dst.Width : src.Width, verticalStretch ? dst.Height : src.Height))
 						{
-							using (Graphics g = Graphics.FromImage(ret))
+							using (Graphics g = Graphics.FromImage(tile))
 							{
-								g.DrawImage(template, new Rectangle(0, 0, ret.Width, ret.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
+								g.DrawImage(template, new Rectangle(0, 0, tile.Width, tile.Height), src.X, src.Y, src.Width, src.Height, GraphicsUnit.Pixel, args.Attributes);
 							}
 
-							using (TextureBrush brush = new TextureBrush(ret))
+							using (TextureBrush brush = new TextureBrush(tile))
 							{
 								args.Graphics.FillRectangle(brush, dst);
 							}
