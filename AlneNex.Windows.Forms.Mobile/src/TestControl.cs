@@ -52,17 +52,17 @@ namespace AlneNex.Windows.Forms.Mobile
                 using (System.Drawing.Graphics g = Graphics.FromImage(m_image))
                 {
                     IntPtr srchdc = g.GetHdc();
-                    IntPtr Dstdc = e.Graphics.GetHdc();
+                    IntPtr dsthdc = e.Graphics.GetHdc();
                     try{
                     // The whole image is stretched onto the full client area, so a 100x50 image on
                     // a 200x200 control is scaled 2x horizontally and 4x vertically.
-                    CoreDll.AlphaBlend(Dstdc, ClientRectangle, srchdc, new Rectangle(0, 0, m_image.Width, m_image.Height));
+                    CoreDll.AlphaBlend(dsthdc, ClientRectangle, srchdc, new Rectangle(0, 0, m_image.Width, m_image.Height));
                     }
                     finally{
                         // Both device contexts are released even if blending throws, because a
                         // context still held blocks later drawing through either Graphics.
                         g.ReleaseHdc(srchdc);
-                        e.Graphics.ReleaseHdc(Dstdc);
+                        e.Graphics.ReleaseHdc(dsthdc);
                     }
                 }
             }
