@@ -66,7 +66,7 @@ namespace AlneNex.GrocerySort.Mobile {
 
 		private void UpdateMenus() {
 			// Edit and delete apply only to real places, never to the placeholder MessageView.
-			editMenuItem.Enabled = deleteMenuItem.Enabled = (placeList.FocusedItem as PlaceView) is PlaceView;
+			editMenuItem.Enabled = deleteMenuItem.Enabled = placeList.FocusedItem is PlaceView;
 		}
 
 		private void placeList_ItemClick(object sender, ItemEventArgs args) {
