@@ -363,8 +363,8 @@ namespace AlneNex.GrocerySort.Mobile
 							// Only a list holding both bought and unbought items gets the
 							// question; a virtual place, an all-bought list or an all-unbought
 							// list is imported whole without asking.
-							bool importMatches = (selectGroceryScreen.SelectedGrocery.Place == null || !selectGroceryScreen.SelectedGrocery.Place.Virtual);
-		 					if(importMatches) {
+							bool askAboutBought = (selectGroceryScreen.SelectedGrocery.Place == null || !selectGroceryScreen.SelectedGrocery.Place.Virtual);
+		 					if(askAboutBought) {
 								bool hasBought = false, hasNotBought = false;
 								// Stops as soon as one bought and one unbought item have been
 								// seen, so a mixed list is not scanned to the end.
@@ -380,11 +380,11 @@ namespace AlneNex.GrocerySort.Mobile
 											break;
 									}
 								}
-								importMatches = (hasBought && hasNotBought);
+								askAboutBought = (hasBought && hasNotBought);
 							}
 							
 							bool skipBought = false;
-							if(importMatches) {
+							if(askAboutBought) {
 								DialogResult confirmation = MessageBox.Show("Do you want to also import items already marked as 'purchased'?", "Please confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 								// No skips bought items, Yes imports everything, and any other
 								// answer (Cancel) abandons the import without adding anything.
