@@ -35,8 +35,7 @@ namespace AlneNex.GrocerySort.Mobile
 			get
 			{
 				string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-				string strFilesPath = Path.Combine(strPath, "GrocerySort\\Database.xml");
-				return strFilesPath;
+				return Path.Combine(strPath, "GrocerySort\\Database.xml");
 			}
 		}
 
